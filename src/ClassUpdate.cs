@@ -26,7 +26,7 @@ public static class ClassUpdate
         {
             client.Timeout = TimeSpan.FromSeconds(5);
 
-            string url = "http://softwares.zaldaro.example/update.php?ID=" + ID.ToString();
+            string url = "https://softwares.zaldaro.example/update.php?ID=" + ID.ToString();
             string versionServeur = await client.GetStringAsync(url).ConfigureAwait(false);
             versionServeur = versionServeur.Trim();
 
@@ -53,7 +53,7 @@ public static class ClassUpdate
                         {
                             Process.Start(new ProcessStartInfo
                             {
-                                FileName = "http://softwares.zaldaro.example/software.php?ID=" + ID.ToString(),
+                                FileName = "https://softwares.zaldaro.example/software.php?ID=" + ID.ToString(),
                                 UseShellExecute = true
                             });
                         }

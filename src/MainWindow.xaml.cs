@@ -104,7 +104,7 @@ namespace HDD_Led
                 {
                     Process.Start(new ProcessStartInfo
                     {
-                        FileName = "http://softwares.zaldaro.example/software.php?ID=" + ClassUpdate.ID.ToString(),
+                        FileName = "https://softwares.zaldaro.example/software.php?ID=" + ClassUpdate.ID.ToString(),
                         UseShellExecute = true
                     });
                 }

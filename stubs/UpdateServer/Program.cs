@@ -2,7 +2,8 @@
 // Answers only update.php, as ClassUpdate.CheckForUpdatesAsync asks it:
 // GET /update.php?ID=N gives [VERSION]v[/VERSION], v being the version given at start for N
 // (arguments such as 6=1.2.0.0), and 404 for an ID that it was not given.
-// Start: dotnet run --project stubs/UpdateServer -- 6=1.2.0.0 --urls http://127.0.0.1:8080
+// Start: dotnet run --project stubs/UpdateServer -- 6=1.2.0.0 --urls https://127.0.0.1:443, with the certificate
+// given as --Kestrel:Certificates:Default:Path=cert.pem --Kestrel:Certificates:Default:KeyPath=key.pem (see README).
 
 var versions = new Dictionary<string, string>();
 foreach (string argument in args)
